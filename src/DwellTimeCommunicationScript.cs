@@ -23,6 +23,9 @@ class DwellTimeCommunicationScript : DwellTimeScript
     // Addresses
     private const byte ACTIVE_ADDR = 0x04;
     private const byte VALUES_ADDR = 0x04;
+
+    // Script ids
+    public const string SendDwellTimeDataScriptId = "SendDwellTimeData";
     #endregion
 
     #region Constructor
