@@ -27,7 +27,7 @@ namespace FeatureGenerics.DataHandler
         /// </summary>
         public FeatureViewModel Model { get; }
         /// <summary>
-        /// The view model that reads from the reader fill.
+        /// A clone of the live view model, filled by reads from the reader.
         /// </summary>
         public FeatureViewModel TempModel { get; }
         public string FeatureId { get; }
