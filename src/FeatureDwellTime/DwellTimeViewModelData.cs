@@ -58,12 +58,12 @@ namespace FeatureDwellTime
         public override bool EqualsViewModelFromDevice(FeatureViewModel other, bool compareEnable, bool compareConfiguration)
         {
             // Comparing against a different view-model type throws rather than returning false.
-            if (!(other is DwellTimeViewModelData drdOther))
+            if (!(other is DwellTimeViewModelData dwellTimeOther))
             {
                 throw new ArgumentException(Resources.ImpossibleCopyingDifferentViewModel);
             }
 
-            return base.EqualsWithParams(drdOther, compareEnable, compareConfiguration);
+            return base.EqualsWithParams(dwellTimeOther, compareEnable, compareConfiguration);
         }
 
         public sealed override void InitializeParameterDictionary()
