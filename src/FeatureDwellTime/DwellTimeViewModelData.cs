@@ -82,8 +82,8 @@ namespace FeatureDwellTime
         {
             // Defaults are Active true and Enabled false.
             HasEnabled = true;
-            ((Parameter<bool>)Parameters[FeatureSet.DwellTime.Active]).Value = true;
-            ((Parameter<bool>)Parameters[FeatureSet.DwellTime.Enabled]).Value = false;
+            Active.Value = true;
+            Enabled.Value = false;
         }
     }
 }
